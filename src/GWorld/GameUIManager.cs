@@ -1,0 +1,13 @@
+namespace GWorld
+{
+    public class GameUIManager
+    {
+        /// <summary>
+        /// What asked for a map change.
+        /// </summary>
+        public enum EventType
+        {
+            PICK_MAP = 1,
+        }
+    }
+}
