@@ -777,6 +777,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         if (!BossFace.Visibility || BossFace.MonsterID != monsterData.ExtensionID)
                         {
                             BossFace.RoleID = monsterData.RoleID;
+                            BossFace.MonsterID = monsterData.ExtensionID;
                             BossFace.VLevel = monsterData.MonsterLevel.ToString();
                             BossFace.VSName = monsterData.RoleName;
                             // For example, XueTiaoType [2, 3] sets up three life bars over

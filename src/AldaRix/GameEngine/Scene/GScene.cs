@@ -199,7 +199,7 @@ namespace AldaRix.GameEngine.Scene
             //取得方位(在哪个方向移动)
             int direction = (int)Global.GetDirectionByAspect(pt2.X, pt2.Y, pt1.X, pt1.Y);
             // Directions are tried from the facing direction up to 7, then wrapping round from 0,
-            // so all eight are tested once, starting with the one that points from pt2 to pt1.
+            // so all eight are tested once, starting with the one that points from pt1 to pt2.
             for (int i = direction; i < 8; i++)
             {
                 List<Point> grids = ChuanQiUtils.GetGridList(pt1, i, gridNum, true, null);
@@ -250,7 +250,8 @@ namespace AldaRix.GameEngine.Scene
         /// <returns></returns>
         private Point GetMapCursorPoint(Point p)
         {
-            return p;
+            Point mapPoint = GetMapPoint();
+            return new Point(p.X - mapPoint.X, p.Y - mapPoint.Y);
         }
 
         /// <summary>
