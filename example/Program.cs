@@ -18,6 +18,7 @@ public static class Program
     {
         Global.Data.roleData = new RoleData { RoleID = 100001, RoleName = "Leader", Level = 80, ChangeLifeCount = 1, MapCode = 1, PosX = 1000, PosY = 800,
             LifeV = 900, MaxLifeV = 1000, MagicV = 300, MaxMagicV = 500, Experience = 4000, VIPLevel = 3, MainQuickBarKeys = "0,100|0,101" };
+        Global.Data.LeadInfo = new LeadInfo { MapCode = 1, TaskTargetPos = new Vector3(12.5f, 0, 9.8f) };
         Global.Data.LevelUpExperienceList = Enumerable.Range(0, 100).Select(level => (long)level * 100).ToArray();
         Global.Data.OtherRoles[100002] = new RoleData { RoleID = 100002, RoleName = "Neighbour", ZoneID = 7, Level = 75, MapCode = 1, PosX = 1200, PosY = 800, LifeV = 500, MaxLifeV = 800 };
 
