@@ -17,14 +17,27 @@ namespace Server.Data
             return new List<XElement>(XElement.Load(Path.Combine(UnityEngine.Application.dataPath, "Config", file + ".xml")).Elements());
         }
 
-        public static Dictionary<int, T> Load<T>(string file, Func<XElement, T> make)
+        /// <summary>
+        /// The entries of the file by ID, read into dict the first time.
+        /// </summary>
+        public static Dictionary<int, T> Load<T>(ref Dictionary<int, T> dict, string file, Func<XElement, T> make)
         {
-            Dictionary<int, T> dict = new Dictionary<int, T>();
-            foreach (XElement e in Elements(file))
+            if (null == dict)
             {
-                dict[Int(e, "ID")] = make(e);
+                dict = new Dictionary<int, T>();
+                foreach (XElement e in Elements(file))
+                {
+                    dict[Int(e, "ID")] = make(e);
+                }
             }
             return dict;
+        }
+
+        public static T Find<T>(Dictionary<int, T> dict, int id) where T : class
+        {
+            T value = null;
+            dict.TryGetValue(id, out value);
+            return value;
         }
 
         public static string Str(XElement e, string name)
@@ -61,14 +74,7 @@ namespace Server.Data
 
         public static Dictionary<int, GoodVO> GoodsXmlNodeDict
         {
-            get
-            {
-                if (null == goodsXmlNodeDict)
-                {
-                    goodsXmlNodeDict = ConfigXml.Load("Goods", e => new GoodVO { Categoriy = ConfigXml.Int(e, "Categoriy"), ResName = ConfigXml.Str(e, "ResName") });
-                }
-                return goodsXmlNodeDict;
-            }
+            get { return ConfigXml.Load(ref goodsXmlNodeDict, "Goods", e => new GoodVO { Categoriy = ConfigXml.Int(e, "Categoriy"), ResName = ConfigXml.Str(e, "ResName") }); }
         }
     }
 
@@ -86,13 +92,7 @@ namespace Server.Data
 
         public static MonsterVO GetMonsterXmlNodeByID(int id)
         {
-            if (null == monsterDict)
-            {
-                monsterDict = ConfigXml.Load("Monsters", e => new MonsterVO { XueTiaoType = ConfigXml.Ints(ConfigXml.Str(e, "XueTiaoType"), ',') });
-            }
-            MonsterVO monsterVO = null;
-            monsterDict.TryGetValue(id, out monsterVO);
-            return monsterVO;
+            return ConfigXml.Find(ConfigXml.Load(ref monsterDict, "Monsters", e => new MonsterVO { XueTiaoType = ConfigXml.Ints(ConfigXml.Str(e, "XueTiaoType"), ',') }), id);
         }
     }
 
@@ -119,22 +119,16 @@ namespace Server.Data
 
         public static MagicInfoVO GetMaigcInfoVOByCode(int code)
         {
-            if (null == magicDict)
+            return ConfigXml.Find(ConfigXml.Load(ref magicDict, "MagicInfos", e => new MagicInfoVO
             {
-                magicDict = ConfigXml.Load("MagicInfos", e => new MagicInfoVO
-                {
-                    MagicType = ConfigXml.Int(e, "MagicType"),
-                    MagicTime = ConfigXml.Str(e, "MagicTime"),
-                    MagicColor = ConfigXml.Str(e, "MagicColor"),
-                    DelayDecoToMap = ConfigXml.Int(e, "DelayDecoToMap"),
-                    ToOcuupation = ConfigXml.Int(e, "ToOcuupation"),
-                    TargetDecoration = ConfigXml.Str(e, "TargetDecoration"),
-                    DelayDecoration = ConfigXml.Str(e, "DelayDecoration"),
-                });
-            }
-            MagicInfoVO magicInfoVO = null;
-            magicDict.TryGetValue(code, out magicInfoVO);
-            return magicInfoVO;
+                MagicType = ConfigXml.Int(e, "MagicType"),
+                MagicTime = ConfigXml.Str(e, "MagicTime"),
+                MagicColor = ConfigXml.Str(e, "MagicColor"),
+                DelayDecoToMap = ConfigXml.Int(e, "DelayDecoToMap"),
+                ToOcuupation = ConfigXml.Int(e, "ToOcuupation"),
+                TargetDecoration = ConfigXml.Str(e, "TargetDecoration"),
+                DelayDecoration = ConfigXml.Str(e, "DelayDecoration"),
+            }), code);
         }
     }
 
@@ -161,13 +155,7 @@ namespace Server.Data
 
         public static GMapData GetMapData(int mapCode)
         {
-            if (null == mapDict)
-            {
-                mapDict = ConfigXml.Load("Maps", LoadMapData);
-            }
-            GMapData mapData = null;
-            mapDict.TryGetValue(mapCode, out mapData);
-            return mapData;
+            return ConfigXml.Find(ConfigXml.Load(ref mapDict, "Maps", LoadMapData), mapCode);
         }
 
         public static int GetMapPicCodeByCode(int mapCode)
@@ -191,14 +179,7 @@ namespace Server.Data
 
         public static Dictionary<int, DecorationVO> Decorations
         {
-            get
-            {
-                if (null == decorationDict)
-                {
-                    decorationDict = ConfigXml.Load("Decorations", e => new DecorationVO { HangPos = ConfigXml.Int(e, "HangPos"), BufferID = ConfigXml.Int(e, "BufferID") });
-                }
-                return decorationDict;
-            }
+            get { return ConfigXml.Load(ref decorationDict, "Decorations", e => new DecorationVO { HangPos = ConfigXml.Int(e, "HangPos"), BufferID = ConfigXml.Int(e, "BufferID") }); }
         }
 
         public static Dictionary<string, string> SystemParams
