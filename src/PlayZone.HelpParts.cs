@@ -771,7 +771,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     else if (xueTiaoType[0] == 2)
                     {
                         OtherFaceType = OtherFaceTypes.BOSS;
-                        SetFaceVisiable(2);
                         // The boss life layout is rebuilt only when the face was hidden or shows a
                         // different monster template. Otherwise only the life value is updated.
                         if (!BossFace.Visibility || BossFace.MonsterID != monsterData.ExtensionID)
@@ -791,6 +790,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                                 BossFace.SetLifeInfo(monsterData.MaxLifeV, 1, monsterData.MonsterLevel);
                             }
                         }
+                        SetFaceVisiable(2);
                         BossFace.UpdateLife(monsterData.LifeV);
                     }
                 }
