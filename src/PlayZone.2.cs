@@ -106,7 +106,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // The attack bonus is 20000 * 4^count, capped at int max. For example, count 1 gives
             // 80000, count 8 gives 1310720000, and count 9 or more hits the cap.
             _url_map_cmd = string.Format("-addattack {0} {1}", GetFormatRoleName(Global.Data.roleData),
-                (long)Mathf.Min(2147483647, 20000f * Mathf.Pow(4f, TestGUIData.AddAttribCount)));
+                (long)Math.Min(2147483647, 20000d * Math.Pow(4d, TestGUIData.AddAttribCount)));
             GameInstance.Game.SpriteSendChat(0, string.Empty, string.Empty, _url_map_cmd, ChatType.TextOrSymbol);
 
             // The defense bonus is 20000 * 2^count, capped at 500000. For example, count 4 gives
@@ -273,7 +273,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             num++;
 
             Server.Data.RoleData roleData = (Server.Data.RoleData)Global.Data.roleData.Clone();
-            // The clone's goods list is emptied first, so the clone shows only the configured
+            // The clone's goods list and wing are emptied first, so the clone shows only the configured
             // items and none of the player's gear.
             if (roleData.GoodsDataList != null)
             {
@@ -283,6 +283,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             {
                 roleData.GoodsDataList = new List<Server.Data.GoodsData>();
             }
+            roleData.MyWingData = new Server.Data.WingData();
             // Attributes are looked up by the enum names of categories 0..20. An absent or empty
             // attribute skips that slot, and a non-numeric value makes int.Parse throw.
             for (int i = 0; i <= 20; i++)
