@@ -87,7 +87,12 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random random = new System.Random();
+        private static System.Random random = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            random = new System.Random(seed);
+        }
 
         public static int Range(int min, int max)
         {
