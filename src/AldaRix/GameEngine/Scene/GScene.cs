@@ -487,7 +487,7 @@ namespace AldaRix.GameEngine.Scene
             if (sprite.RoleID == this.Leader.RoleID && 0 <= sprite.VLife && sprite.VLife <= sprite.VLifeMax)
             {
                 float lifePercent = (float)sprite.VLife / (float)sprite.VLifeMax;
-                if (0.1 >= lifePercent && 0f <= lifePercent)
+                if (0.1f >= lifePercent && 0f <= lifePercent)
                 {
                     PlayZone.GlobalPlayZone.OpenRoleLowLifeWindow();
                 }
