@@ -30,7 +30,7 @@ public class ServerRequestTests
     }
 
     [Fact]
-    public void F4TriesTheRoadEndThenTheTaskBoxAndSkipsTheNewPlayerScene()
+    public void F4TriesTheRoadEndThenTheTaskBoxAndSkipsTheNewPlayerSceneAndDungeons()
     {
         PlayZone zone = Play.Start(data =>
         {
@@ -54,9 +54,11 @@ public class ServerRequestTests
         Global.Data.roleData.MapCode = 3;
         zone.ShowWorldNavigationWindow(false);
         Play.Frame(zone, 15, KeyCode.F4);
+        Global.Data.roleData.MapCode = 4;
+        Play.Frame(zone, 16, KeyCode.F4);
 
         Assert.Equal(new[] { "-moveto 2 300 400", "-moveto 1 700 600", "-moveto 1 500 600" }, Play.Chats());
-        Assert.Equal(new[] { "MapCode = 1", "MapCode = 1", "MapCode = 6090", "MapCode = 3" }, zone.GameHintPart.Hints);
+        Assert.Equal(new[] { "MapCode = 1", "MapCode = 1", "MapCode = 6090", "MapCode = 3", "MapCode = 4" }, zone.GameHintPart.Hints);
         Assert.True(zone.PlainWindows.ContainsKey("worldNavigationWindow"));
     }
 
