@@ -79,6 +79,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         GameMenuIconBoxContainer.BuildIcon.MouseLeftButtonUp = (s, e) => ShowBuildMain();
         GameMenuIconBoxContainer.CangBaoIcon.MouseLeftButtonUp = (s, e) => ShowCangBaoMiJing();
         GameMenuIconBoxContainer.ReSetIconPos();
+        GameTaskBoxMini = Root.AddNew<TaskBoxMini>();
+        if (Global.IsKuaFuHuoDongMapSceneUIClass(Global.GetMapSceneUIClass()))
+        {
+            GameFubenBoxMini = Root.AddNew<FubenBoxMini>();
+        }
 
         InitMainQuickKeyBar();
         InitRadarMap();

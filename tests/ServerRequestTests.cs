@@ -39,7 +39,6 @@ public class ServerRequestTests
             data.LeadInfo.MapCode = 1;
             data.LeadInfo.TaskTargetPos = new Vector3(5, 0, 6);
         });
-        zone.GameTaskBoxMini = U3DUtils.NEW<TaskBoxMini>();
         zone.GameTaskBoxMini.TaskID = 5;
         zone.GameTaskBoxMini.MapCode = 1;
         zone.GameTaskBoxMini.ToPosX = 700;
@@ -198,8 +197,8 @@ public class ServerRequestTests
     public void OnPreChangeMapBlocksBelowTheMapsLevel()
     {
         PlayZone zone = Play.Start(data => data.roleData.ChangeLifeCount = 1);
-        zone.GameFubenBoxMini = U3DUtils.NEW<FubenBoxMini>();
 
+        Assert.Null(zone.GameFubenBoxMini);
         Global.Data.roleData.Level = 59;
         Assert.True(PlayZone.OnPreChangeMap(2));
         Assert.False(PlayZone.OnPreChangeMap());
@@ -209,16 +208,13 @@ public class ServerRequestTests
         Global.Data.roleData.Level = 1;
         Assert.False(PlayZone.OnPreChangeMap(2));
         Assert.Equal(new[] { "等级不足，无法传送！" }, zone.GameHintPart.Hints);
-        Assert.False(zone.GameFubenBoxMini.MessageText.Visibility);
     }
 
     [Fact]
-    public void OnPreChangeMapOnAnEventMapBlocksUnlessPickMapWhileTheFubenBoxExists()
+    public void OnPreChangeMapOnAnEventMapBlocksUnlessPickMap()
     {
         PlayZone zone = Play.Start(data => data.roleData.MapCode = 2);
 
-        Assert.False(PlayZone.OnPreChangeMap());
-        zone.GameFubenBoxMini = U3DUtils.NEW<FubenBoxMini>();
         Super.NetWaiting = true;
         Assert.False(PlayZone.OnPreChangeMap(-1, (int)GWorld.GameUIManager.EventType.PICK_MAP));
         Assert.False(zone.GameFubenBoxMini.MessageText.Visibility);
