@@ -1,5 +1,4 @@
 using AldaRix.Drawing;
-using AldaRix.GameEngine.Logic;
 
 namespace AldaRix.GameEngine.SilverLight
 {
@@ -29,8 +28,7 @@ namespace AldaRix.GameEngine.SilverLight
         {
             Width = 400;
             Height = 300;
-            Body = U3DUtils.NEW<Canvas>();
-            Add(Body);
+            Body = AddNew<Canvas>();
         }
 
         public Canvas BodyPresenter
