@@ -234,7 +234,7 @@ public class SceneTests
         zone.scene.HideAllOtherRoles();
         Assert.Equal(new[] { false, false, false, false, true, true, true, true }, sprites.Select(s => s.Visibility));
         zone.scene.ShowAllOtherRoles();
-        Assert.Equal(new[] { true, false, true, true, true, true, true, true }, sprites.Select(s => s.Visibility));
+        Assert.Equal(new[] { true, true, true, true, true, true, true, true }, sprites.Select(s => s.Visibility));
     }
 
     [Fact]

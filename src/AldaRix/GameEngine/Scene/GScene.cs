@@ -77,8 +77,7 @@ namespace AldaRix.GameEngine.Scene
                 if (objectsList[i] is GSprite)
                 {
                     GSprite gsp = objectsList[i] as GSprite;
-                    // Unlike HideAllOtherRoles, fake roles are not shown again here.
-                    if (gsp.SpriteType == GSpriteTypes.Other
+                    if (gsp.SpriteType == GSpriteTypes.Other || gsp.SpriteType == GSpriteTypes.FakeRole
                         || (gsp.SpriteType == GSpriteTypes.Pet && gsp != Leader.Pet)
                         || (gsp.SpriteType == GSpriteTypes.BiaoChe && gsp != Leader.BiaoChe))
                     {
