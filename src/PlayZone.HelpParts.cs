@@ -131,12 +131,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 if (Global.Data.roleData.MaxLifeV > 0)
                 {
                     needLife = Global.Data.roleData.MaxLifeV;
-                    // LifePercent is computed before LifeV is clamped, so a life above the maximum
-                    // gives a percent over 1. MagicPercent below is computed after its clamp.
-                    LeaderRoleFace.LifePercent = (double)Global.Data.roleData.LifeV / (double)needLife;
                     // This writes the clamped value back into the shared roleData, not just into
                     // the display. Later readers will see LifeV capped at MaxLifeV.
                     Global.Data.roleData.LifeV = Math.Min(Global.Data.roleData.LifeV, (int)needLife);
+                    LeaderRoleFace.LifePercent = (double)Global.Data.roleData.LifeV / (double)needLife;
                     LeaderRoleFace.LifeText = StringUtil.substitute("{0}/{1}", Global.Data.roleData.LifeV, needLife);
                 }
 

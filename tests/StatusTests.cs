@@ -84,7 +84,7 @@ public class StatusTests
         RoleFace face = zone.LeaderRoleFace;
         RoleData role = Global.Data.roleData;
         Play.Frame(zone, 11);
-        Assert.Equal(new double[] { 1.5, 1, 1000, 200 }, new double[] { face.LifePercent, face.MagicPercent, role.LifeV, role.MagicV });
+        Assert.Equal(new double[] { 1, 1, 1000, 200 }, new double[] { face.LifePercent, face.MagicPercent, role.LifeV, role.MagicV });
         Assert.Equal(new[] { "1000/1000", "200/200", "50[2转]" }, new[] { face.LifeText, face.MagicText, face.VLevel });
         Assert.Equal(3, face.VipLev);
 
@@ -97,7 +97,7 @@ public class StatusTests
         zone.scene.NotifyInjured(1, 7, 0, 400, Quaternion.identity);
         Play.Frame(zone, 13);
         Assert.Equal("51[2转]", face.VLevel);
-        Assert.Equal(new double[] { 1.5, 1 }, new double[] { face.LifePercent, face.MagicPercent });
+        Assert.Equal(new double[] { 1, 1 }, new double[] { face.LifePercent, face.MagicPercent });
         Assert.Equal(new[] { "1000/1000", "200/200" }, new[] { face.LifeText, face.MagicText });
 
         zone.LeaderRoleFace = null;
