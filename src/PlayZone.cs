@@ -153,6 +153,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (null != BuildMainwindow)
         {
             BuildMainwindow.Visibility = true;
+            Destroy(buildMain.gameObject);
         }
         else
         {
@@ -294,6 +295,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (null != CangBaoMiJingwindow)
         {
             CangBaoMiJingwindow.Visibility = true;
+            Destroy(CangBaoMiJing.gameObject);
         }
         else
         {
