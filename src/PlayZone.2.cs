@@ -212,7 +212,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             _url_map_cmd = string.Format("-addid {0} {1} {2} {3} {4} {5} {6} {7} {8} {9}", GetFormatRoleName(Global.Data.roleData), 6050, 80, 0, 0, 0, 0, 0, 0, 0);
             GameInstance.Game.SpriteSendChat(0, string.Empty, string.Empty, _url_map_cmd, ChatType.TextOrSymbol);
         }
-        else if (Input.GetKey(KeyCode.F9))
+        else if (keyCode == KeyCode.F9)
         {
             if (Time.fixedTime - this.lastF12Time[11] < 0.3f)
             {
