@@ -106,7 +106,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // The attack bonus is 20000 * 4^count, capped at int max. For example, count 1 gives
             // 80000, count 8 gives 1310720000, and count 9 or more hits the cap.
             _url_map_cmd = string.Format("-addattack {0} {1}", GetFormatRoleName(Global.Data.roleData),
-                (long)Math.Min(2147483647, 20000d * Math.Pow(4d, TestGUIData.AddAttribCount)));
+                (long)Math.Min(int.MaxValue, 20000d * Math.Pow(4d, TestGUIData.AddAttribCount)));
             GameInstance.Game.SpriteSendChat(0, string.Empty, string.Empty, _url_map_cmd, ChatType.TextOrSymbol);
 
             // The defense bonus is 20000 * 2^count, capped at 500000. For example, count 4 gives
