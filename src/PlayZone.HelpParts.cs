@@ -94,7 +94,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             {
                 // This ratio is not clamped. Experience above the requirement gives a value over
                 // 1.
-                LeaderExperience.EXPPercent = (double)Global.Data.roleData.Experience / needExperience;
+                LeaderExperience.EXPPercent = Global.Data.roleData.Experience / needExperience;
                 StringBuilder sb = new StringBuilder();
                 sb.Append(Global.Data.roleData.Experience).Append(" / ").Append(needExperience);
                 LeaderExperience.ExpValue = sb.ToString();
@@ -102,7 +102,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             else
             {
                 LeaderExperience.ExpValue = string.Empty;
-                LeaderExperience.EXPPercent = (double)0;
+                LeaderExperience.EXPPercent = 0;
             }
         }
         else
@@ -134,7 +134,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     // This writes the clamped value back into the shared roleData, not just into
                     // the display. Later readers will see LifeV capped at MaxLifeV.
                     Global.Data.roleData.LifeV = Math.Min(Global.Data.roleData.LifeV, (int)needLife);
-                    LeaderRoleFace.LifePercent = (double)Global.Data.roleData.LifeV / (double)needLife;
+                    LeaderRoleFace.LifePercent = Global.Data.roleData.LifeV / needLife;
                     LeaderRoleFace.LifeText = StringUtil.substitute("{0}/{1}", Global.Data.roleData.LifeV, needLife);
                 }
 
@@ -143,7 +143,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 {
                     needMagic = Global.Data.roleData.MaxMagicV;
                     Global.Data.roleData.MagicV = Math.Min(Global.Data.roleData.MagicV, (int)needMagic);
-                    LeaderRoleFace.MagicPercent = (double)Global.Data.roleData.MagicV / (double)needMagic;
+                    LeaderRoleFace.MagicPercent = Global.Data.roleData.MagicV / needMagic;
                     LeaderRoleFace.MagicText = StringUtil.substitute("{0}/{1}", Global.Data.roleData.MagicV, needMagic);
                 }
 
@@ -239,7 +239,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if (Global.Data.SystemMonsters.TryGetValue(objectFaceID, out monsterData))
             {
                 ObjectRoleFace.ObjectFaceType = GSpriteTypes.Monster;
-                if (monsterData.MaxLifeV > (double)0)
+                if (monsterData.MaxLifeV > 0)
                 {
                     if (OtherFaceType == OtherFaceTypes.BOSS)
                     {
@@ -379,7 +379,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if (!ChildWindowList[i].Visibility)
                 continue;
 
-            int window_ZIndex = (int)SilverLight.Canvas.GetZIndex(ChildWindowList[i]);
+            int window_ZIndex = SilverLight.Canvas.GetZIndex(ChildWindowList[i]);
             if (window_ZIndex > zindex)
             {
                 zindex = window_ZIndex;
@@ -410,7 +410,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if (!ChildWindowList[i].Visibility)
                 continue;
 
-            int window_ZIndex = (int)SilverLight.Canvas.GetZIndex(ChildWindowList[i]);
+            int window_ZIndex = SilverLight.Canvas.GetZIndex(ChildWindowList[i]);
             if (window_ZIndex > zindex)
             {
                 zindex = window_ZIndex;
@@ -759,7 +759,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         MonsterFace.RoleID = monsterData.RoleID;
                         MonsterFace.VLevel = monsterData.MonsterLevel.ToString();
                         MonsterFace.VSName = monsterData.RoleName;
-                        if (monsterData.MaxLifeV > (double)0)
+                        if (monsterData.MaxLifeV > 0)
                         {
                             MonsterFace.LifePercent = monsterData.LifeV / monsterData.MaxLifeV;
                         }
